@@ -34,7 +34,7 @@ public class BoxTimer : MonoBehaviour {
 		if (!ShopCharacter.instance.MaxFreeBoxes () && until < untilReset) {
 			return until;
 		} else
-			return until;
+			return untilReset;
 	}
 	
 	void updateTimerLabel (int secondsTillNextFreeBox) {
