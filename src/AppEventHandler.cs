@@ -43,9 +43,14 @@ public class AppEventHandler : MonoBehaviour {
 			GameData.AddStock("Impulses", pack.ImpulsesAmount);
 			GameData.AddStock("Shields", pack.ShieldsAmount);
 			GameData.AddStock("Multipliers", pack.MultipliersAmount);
-			if (productId.Contains("starterpack")) GameData.SaveStarterPack(true);
-			GameData.SaveToDisk();
 		}
+		if (paid && productId.Contains("starterpack")) GameData.SaveStarterPack(true);
+		// A purchase offered by the save-me screen lets its countdown go on, whatever the answer.
+		if (GameData.LoadBuyingNutsFromSaveMe()) {
+			GameData.SaveBuyingNutsFromSaveMe(false);
+			GameController.instace.ResetSaveMe();
+		}
+		GameData.SaveToDisk();
 		if (OnTransactionFinished != null) OnTransactionFinished(paid);
 	}
 

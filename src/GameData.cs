@@ -54,6 +54,7 @@ public static class GameData {
 	public static string LoadPackageToBuy () { return PlayerPrefs.GetString("PackageToBuy"); }
 
 	public static void SaveBuyingNutsFromSaveMe (bool buying) { SaveBool("BuyingNutsFromSaveMe", buying); }
+	public static bool LoadBuyingNutsFromSaveMe () { return LoadBool("BuyingNutsFromSaveMe", false); }
 
 	static void SaveBool (string key, bool value) { PlayerPrefs.SetInt(key, value ? 1 : 0); }
 	static bool LoadBool (string key, bool defaultValue) { return PlayerPrefs.GetInt(key, defaultValue ? 1 : 0) == 1; }

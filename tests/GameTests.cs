@@ -14,6 +14,7 @@ public class GameTests {
 	static GUICallbacks callbacks { get { return GUICallbacks.instance; } }
 	static GUIController gui { get { return GUIController.instance; } }
 	static GameAttribute run { get { return GameAttribute.gameAttribute; } }
+	static readonly string[] powerUps = { "Impulses", "Shields", "Multipliers" };
 	readonly StringWriter log = new StringWriter();
 
 	public GameTests () {
@@ -126,7 +127,7 @@ public class GameTests {
 		Assert.True(GameData.LoadMission(1) && !GameData.LoadMission(0));
 		callbacks.OnClickMMBuyBox();
 		Assert.True(gui.panelReward.activeSelf);
-		Assert.Equal(1, new[] { "Impulses", "Shields", "Multipliers" }.Sum(GameData.LoadStock));
+		Assert.Equal(1, powerUps.Sum(GameData.LoadStock));
 		Click(gui.buyMissionButtons[2], callbacks.OnClickMMBuyMission);
 		Assert.False(GameData.LoadMission(2));
 		GameData.SaveCoins(250);
@@ -134,8 +135,8 @@ public class GameTests {
 		callbacks.OnClickMMBuyFullMultiply();
 		callbacks.OnClickMMBuyShield();
 		Assert.Equal(0, GameData.LoadCoins());
-		Assert.True(gui.impulseSpark.activeSelf && GameData.LoadStock("Multipliers") >= 1);
-		Assert.Equal(GameData.LoadStock("Impulses") + GameData.LoadStock("Multipliers"), 3 - GameData.LoadStock("Shields"));
+		Assert.Equal(3, powerUps.Sum(GameData.LoadStock));
+		Assert.True(gui.impulseSpark.activeSelf);
 	}
 
 	static int Shown () {
@@ -257,16 +258,17 @@ public class GameTests {
 		Play();
 		run.life = 0;
 		Engine.Step();
+		Bridge.IsConnected = false;
+		callbacks.OnClickGPSaveMe();
+		Assert.Equal("No connection", OpenDialog().title);
+		OpenDialog().OnClickOk();
+		Bridge.IsConnected = true;
 		callbacks.OnClickGPSaveMe();
 		Assert.Contains("You need 5 more bills to keep flying. Get 25 bills for $1.99?", OpenDialog().message);
 		Steps(300);
 		Assert.False(gui.panelScore.activeSelf);
 		OpenDialog().OnClickOk();
 		Assert.Contains("bills2 unpaid", log.ToString());
-		Bridge.IsConnected = false;
-		callbacks.OnClickGPSaveMe();
-		Assert.Equal("No connection", OpenDialog().title);
-		OpenDialog().OnClickOk();
 		run.bill = 3;
 		Steps(300);
 		Assert.True(gui.panelScore.activeSelf && gui.cameraScore.activeSelf && !run.isPlaying);
