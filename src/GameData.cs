@@ -27,13 +27,13 @@ public static class GameData {
 	public static void SaveSelected (string item, int index) { PlayerPrefs.SetInt(item + "Selected", index); }
 	public static int LoadSelected (string item) { return PlayerPrefs.GetInt(item + "Selected"); }
 
-	public static void SaveLastFreeBox (DateTime time) { PlayerPrefs.SetString("LastFreeBox", time.Ticks.ToString()); }
-	public static DateTime LoadLastFreeBox () { return new DateTime(long.Parse(PlayerPrefs.GetString("LastFreeBox", "0")), DateTimeKind.Utc); }
+	public static void SaveLastFreeBox (DateTime time) { SaveTime("LastFreeBox", time); }
+	public static DateTime LoadLastFreeBox () { return LoadTime("LastFreeBox"); }
 	public static void SaveFreeBoxes (int count) { PlayerPrefs.SetInt("FreeBoxes", count); }
 	public static int LoadFreeBoxes () { return PlayerPrefs.GetInt("FreeBoxes"); }
 
-	public static void SaveOfferStart (DateTime time) { PlayerPrefs.SetString("OfferStart", time.Ticks.ToString()); }
-	public static DateTime LoadOfferStart () { return new DateTime(long.Parse(PlayerPrefs.GetString("OfferStart", "0")), DateTimeKind.Utc); }
+	public static void SaveOfferStart (DateTime time) { SaveTime("OfferStart", time); }
+	public static DateTime LoadOfferStart () { return LoadTime("OfferStart"); }
 
 	public static void SaveStarterPack (bool bought) { SaveBool("StarterPack", bought); }
 	public static bool LoadStarterPack () { return LoadBool("StarterPack", false); }
@@ -58,4 +58,8 @@ public static class GameData {
 
 	static void SaveBool (string key, bool value) { PlayerPrefs.SetInt(key, value ? 1 : 0); }
 	static bool LoadBool (string key, bool defaultValue) { return PlayerPrefs.GetInt(key, defaultValue ? 1 : 0) == 1; }
+
+	/// <summary>UTC times, kept as ticks; never saved reads as DateTime.MinValue.</summary>
+	static void SaveTime (string key, DateTime time) { PlayerPrefs.SetString(key, time.Ticks.ToString()); }
+	static DateTime LoadTime (string key) { return new DateTime(long.Parse(PlayerPrefs.GetString(key, "0")), DateTimeKind.Utc); }
 }
