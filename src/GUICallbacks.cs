@@ -194,7 +194,7 @@ public class GUICallbacks : MonoBehaviour {
 	public void OnClickMail(){
 		if (PatternSystem.instance.GetLoadingComplete()){
 			string email = "support@game-contact.example";
-			string subject = String.Format(Missions.instance.GetLanguageSource().GetTermTranslation("TEXTOS/TEXTO_39"), AppEventHandlerData.Instance.GameName) + " (ANDROID - V" + AppEventHandlerData.Instance.BundleVersion + ")";
+			string subject = String.Format(Missions.instance.GetLanguageSource().GetTermTranslation("TEXTOS/TEXTO_39"), AppEventHandlerData.Instance.GameName) + (Application.platform == RuntimePlatform.IPhonePlayer ? " (IOS - V" : " (ANDROID - V") + AppEventHandlerData.Instance.BundleVersion + ")";
 			Bridge.sendMail(subject, email);
 		}
 	}
@@ -334,9 +334,6 @@ public class GUICallbacks : MonoBehaviour {
 					GameController.instace.SaveMe();	
 				} else {
 					ShopCharacter.instance.CurrentAffiliation = "SaveMe";
-					// The countdown stays paused while the dialog is open. Every dialog callback
-					// below calls ResetSaveMe.
-					GameController.instace.PauseSaveMeCountDown();
 					int totalBills = GameData.LoadBill() + GameAttribute.gameAttribute.bill;
 					// The shortfall shown to the player. Example: cost 10 with 4 bills held shows
 					// 6.
@@ -345,6 +342,9 @@ public class GUICallbacks : MonoBehaviour {
 					// chosen, and break ensures only one dialog appears.
 					for (int i = 1; i < PurchasesManager.Instance.BuckPacks.Length; i++){
 						if (totalBills + PurchasesManager.Instance.BuckPacks[i].BucksAmount >= GameController.instace.GetSaveMeCost()){
+							// The countdown stays paused while the dialog is open. Every dialog callback
+							// below calls ResetSaveMe.
+							GameController.instace.PauseSaveMeCountDown();
 							if (Bridge.IsStoreLoaded && Bridge.IsConnected){
 								Dialog okDialog = Dialog.Create(Missions.instance.GetLanguageSource().GetTermTranslation("TEXTOS/TEXTO_09"),
 								                                Missions.instance.GetLanguageSource().GetTermTranslation("TEXTOS/TEXTO_10") + costSaveMe.ToString() + 

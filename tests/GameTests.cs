@@ -251,6 +251,12 @@ public class GameTests {
 		Assert.Equal(0, GameData.LoadBill());
 		Assert.Equal(2, run.bill);
 		Assert.Equal(10, GameController.instace.GetSaveMeCost());
+		GameController.instace.saveMeCost = 200;
+		run.life = 0;
+		Engine.Step();
+		callbacks.OnClickGPSaveMe();
+		Steps(300);
+		Assert.True(gui.panelScore.activeSelf);
 	}
 
 	[Fact]
