@@ -48,7 +48,7 @@ public class AppEventHandler : MonoBehaviour {
 		// A purchase offered by the save-me screen lets its countdown go on, whatever the answer.
 		if (GameData.LoadBuyingNutsFromSaveMe()) {
 			GameData.SaveBuyingNutsFromSaveMe(false);
-			GameController.instace.ResetSaveMe();
+			GameController.instance.ResetSaveMe();
 		}
 		GameData.SaveToDisk();
 		if (OnTransactionFinished != null) OnTransactionFinished(paid);

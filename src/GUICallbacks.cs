@@ -225,8 +225,8 @@ public class GUICallbacks : MonoBehaviour {
 		}
 		
 		// The tutorial step is reported even when the loading check above fails.
-		if (GameController.instace.IsDoingTutorial()){
-			GameController.instace.TutorialStepDone("nitro", "DoubleTap");
+		if (GameController.instance.IsDoingTutorial()){
+			GameController.instance.TutorialStepDone("nitro", "DoubleTap");
 		}
 	}
 	
@@ -286,7 +286,7 @@ public class GUICallbacks : MonoBehaviour {
 	
 	public void OnClickGPPause () {
 		if (PatternSystem.instance.GetLoadingComplete()){
-			if (GameController.instace.IsPlaying()){
+			if (GameController.instance.IsPlaying()){
 				if (GameAttribute.gameAttribute.life > 0){
 					GUIController.instance.Pause();
 				}
@@ -296,7 +296,7 @@ public class GUICallbacks : MonoBehaviour {
 	
 	public void OnClickGPResume () {
 		if (PatternSystem.instance.GetLoadingComplete()){
-			GUIController.instance.Resume(GameController.instace.resumeTime);
+			GUIController.instance.Resume(GameController.instance.resumeTime);
 			// Restores the listener volume that suspend set to 0.
 			AudioListener.volume = 1;
 		}
@@ -305,25 +305,25 @@ public class GUICallbacks : MonoBehaviour {
 	public void OnClickGPSaveMe () {
 		if (PatternSystem.instance.GetLoadingComplete()){
 			// The revive can be paid from the saved bank plus the bills earned this run.
-			if (GameData.LoadBill() + GameAttribute.gameAttribute.bill >= GameController.instace.GetSaveMeCost()){
+			if (GameData.LoadBill() + GameAttribute.gameAttribute.bill >= GameController.instance.GetSaveMeCost()){
 				// Descuenta la cantidad de dólares
 				int billBank = GameData.LoadBill();
-				if (billBank >= GameController.instace.GetSaveMeCost ()){
-					billBank = billBank - GameController.instace.GetSaveMeCost();
+				if (billBank >= GameController.instance.GetSaveMeCost ()){
+					billBank = billBank - GameController.instance.GetSaveMeCost();
 					GameData.SaveBill(billBank);
 				} else {
 					GameData.SaveBill(0);
 					GameAttribute.gameAttribute.bill = GameAttribute.gameAttribute.bill - 
-					(GameController.instace.GetSaveMeCost() - billBank);
+					(GameController.instance.GetSaveMeCost() - billBank);
 				}
 				// A free revive, with cost 0, logs no analytics events.
-				if (GameController.instace.GetSaveMeCost()>0){
+				if (GameController.instance.GetSaveMeCost()>0){
 					Bridge.logEventGoogleAnalytics("SaveMe",((BossManager.Instance.BossIsOnScene)?"Boss":"Level") + BossManager.Instance.GameLevel,"Bucks" + GameController.Instance.GetSaveMeCost(), null);
 					Bridge.logEventGoogleAnalytics("BucksBalanceChange","SaveMe-" + GameController.Instance.GetSaveMeCost(),(GameData.LoadBill() + GameAttribute.gameAttribute.bill).ToString(), null);
 				}
 				
 				GUIController.instance.SaveMeOff();
-				GameController.instace.SaveMe();
+				GameController.instance.SaveMe();
 				// Saved only after the revive, so the new bank balance reaches disk.
 				GameData.SaveToDisk();
 			} else {
@@ -331,20 +331,20 @@ public class GUICallbacks : MonoBehaviour {
 				// no cost.
 				if (!isiOSorAndroid){
 					GUIController.instance.SaveMeOff();
-					GameController.instace.SaveMe();	
+					GameController.instance.SaveMe();	
 				} else {
 					ShopCharacter.instance.CurrentAffiliation = "SaveMe";
 					int totalBills = GameData.LoadBill() + GameAttribute.gameAttribute.bill;
 					// The shortfall shown to the player. Example: cost 10 with 4 bills held shows
 					// 6.
-					int costSaveMe = GameController.instace.GetSaveMeCost() - totalBills;
+					int costSaveMe = GameController.instance.GetSaveMeCost() - totalBills;
 					// Pack 0 is never offered. The first later pack that covers the cost is
 					// chosen, and break ensures only one dialog appears.
 					for (int i = 1; i < PurchasesManager.Instance.BuckPacks.Length; i++){
-						if (totalBills + PurchasesManager.Instance.BuckPacks[i].BucksAmount >= GameController.instace.GetSaveMeCost()){
+						if (totalBills + PurchasesManager.Instance.BuckPacks[i].BucksAmount >= GameController.instance.GetSaveMeCost()){
 							// The countdown stays paused while the dialog is open. Every dialog callback
 							// below calls ResetSaveMe.
-							GameController.instace.PauseSaveMeCountDown();
+							GameController.instance.PauseSaveMeCountDown();
 							if (Bridge.IsStoreLoaded && Bridge.IsConnected){
 								Dialog okDialog = Dialog.Create(Missions.instance.GetLanguageSource().GetTermTranslation("TEXTOS/TEXTO_09"),
 								                                Missions.instance.GetLanguageSource().GetTermTranslation("TEXTOS/TEXTO_10") + costSaveMe.ToString() + 
@@ -397,9 +397,9 @@ public class GUICallbacks : MonoBehaviour {
 	IEnumerator doSaveMe () {
 		yield return new WaitForEndOfFrame();
 		GUIController.instance.SaveMeOff();
-		GameController.instace.SaveMe();
+		GameController.instance.SaveMe();
 		// Runs after SaveMe so the revive state is cleared for the next death.
-		GameController.instace.ResetSaveMe();
+		GameController.instance.ResetSaveMe();
 	}
 	
 	
@@ -412,12 +412,12 @@ public class GUICallbacks : MonoBehaviour {
 			Bridge.buyProduct(GameData.LoadPackageToBuy());
 		} else {
 			// que hacer si negacion de compra de dolares
-			GameController.instace.ResetSaveMe();
+			GameController.instance.ResetSaveMe();
 		}
 	}
 	
 	void OnCompleteMessage(bool result) {
-		GameController.instace.ResetSaveMe();
+		GameController.instance.ResetSaveMe();
 	}
 	
 	/// <summary>
@@ -439,7 +439,7 @@ public class GUICallbacks : MonoBehaviour {
 	public void OnClickGPBack() {
 		GUIController.instance.cameraScore.SetActive(false);
 		GUIController.instance.OpenPanelIni();
-		GameController.instace.EndPlaying();
+		GameController.instance.EndPlaying();
 		IconPromotionsViewController.ChangeCrossPromotion();
 		if (Kidoz.panelLoaded){
 			Kidoz.changeFeedButtonVisibility(true);

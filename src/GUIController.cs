@@ -93,7 +93,7 @@ public class GUIController : MonoBehaviour {
 
 	public void Play () {
 		OpenScreen(panelGame);
-		GameController.instace.StartPlaying();
+		GameController.instance.StartPlaying();
 	}
 
 	public void Pause () {
@@ -111,6 +111,6 @@ public class GUIController : MonoBehaviour {
 
 	public void Home () {
 		OpenPanelIni();
-		GameController.instace.EndPlaying();
+		GameController.instance.EndPlaying();
 	}
 }

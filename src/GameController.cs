@@ -6,8 +6,8 @@ using System.Linq;
 /// </summary>
 public class GameController : MonoBehaviour {
 
-	public static GameController instace;
-	public static GameController Instance { get { return instace; }}
+	public static GameController instance;
+	public static GameController Instance { get { return instance; }}
 
 	public float resumeTime = 3;
 	public int saveMeCost = 5;
@@ -19,7 +19,7 @@ public class GameController : MonoBehaviour {
 	float countDown;
 
 	void Awake () {
-		instace = this;
+		instance = this;
 	}
 
 	/// <summary>When life falls to 0 the save-me panel opens; its countdown's end ends the run.</summary>

@@ -127,7 +127,7 @@ public class ShopCharacter : MonoBehaviour {
 
 	/// <summary>The save-me countdown waits while the rewarded video plays.</summary>
 	public void FreeSaveMe () {
-		GameController.instace.PauseSaveMeCountDown();
+		GameController.instance.PauseSaveMeCountDown();
 		Kidoz.showRewardedVideo(GUICallbacks.instance.OnGPSaveMeVideoComplete);
 	}
 }

@@ -26,7 +26,7 @@ public class UsePowerUpViewController : MonoBehaviour {
 	}
 
 	bool Use (string powerUp) {
-		if (!GameController.instace.IsPlaying() || GameData.LoadStock(powerUp) == 0) return false;
+		if (!GameController.instance.IsPlaying() || GameData.LoadStock(powerUp) == 0) return false;
 		GameData.AddStock(powerUp, -1);
 		GameData.SaveToDisk();
 		return true;

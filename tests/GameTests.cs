@@ -250,8 +250,8 @@ public class GameTests {
 		Assert.True(run.life == 1 && !gui.panelSaveMe.activeSelf);
 		Assert.Equal(0, GameData.LoadBill());
 		Assert.Equal(2, run.bill);
-		Assert.Equal(10, GameController.instace.GetSaveMeCost());
-		GameController.instace.saveMeCost = 200;
+		Assert.Equal(10, GameController.instance.GetSaveMeCost());
+		GameController.instance.saveMeCost = 200;
 		run.life = 0;
 		Engine.Step();
 		callbacks.OnClickGPSaveMe();
@@ -331,9 +331,9 @@ public class GameTests {
 	[Fact]
 	public void ImpulseUsesTheStockAndDoesTheTutorialStep () {
 		Play();
-		Assert.True(GameController.instace.IsDoingTutorial());
+		Assert.True(GameController.instance.IsDoingTutorial());
 		callbacks.OnClickGPUseImpulse();
-		Assert.False(GameController.instace.IsDoingTutorial());
+		Assert.False(GameController.instance.IsDoingTutorial());
 		Assert.True(run.nitroTime <= 0);
 		GameData.SaveCoins(100);
 		callbacks.OnClickGPBuyImpulse();
